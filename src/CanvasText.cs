@@ -21,6 +21,18 @@ public class CanvasText : MonoBehaviour
     public float ActiveDuration = 2f;
     public float ExitDuration = 0.5f;
 
+    void Awake()
+    {
+        _Transform = transform;
+        _StartPosition = _Transform.localPosition;
+        _StartRotation = _Transform.rotation;
+        _TextUI = GetComponent<Text>();
+        if (ListenToEvent)
+        {
+            EventManager.Instance.AddListener<PopupTextEvent>(StartPopupEvent);
+        }
+    }
+
     public void StartPopUp(string text)
     {
         // Finishes any tween still running for this target before a new popup starts.

@@ -26,7 +26,7 @@ public class ScreenFader : MonoBehaviour
 
     void Start()
     {
-
+        StartScene();
     }
 
     void Awake()

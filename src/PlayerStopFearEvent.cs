@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Tells Fear that the player stops being afraid.
+/// </summary>
+public class PlayerStopFearEvent : GameEvent
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Starts the panic screen effect.
+/// </summary>
+public class StartPanicEffectEvent : GameEvent
+{
+}
