@@ -1,0 +1,41 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in is one static world, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Runs the game as the start does: a scene, then the player's commands; returns what it printed.
+/// </summary>
+static class Play
+{
+    public static string Run(string scene, string commands)
+    {
+        EngineHost.Reset();
+        Scenes.RegisterAll();
+        StringWriter output = new StringWriter();
+        Program.Run(new StringReader(commands), output, scene);
+        Assert.Empty(EngineHost.Exceptions);
+        return output.ToString();
+    }
+
+    /// <summary>Goes on in the same world with more commands.</summary>
+    public static string More(string commands)
+    {
+        StringWriter output = new StringWriter();
+        Program.Run(new StringReader(commands), output, null);
+        return output.ToString();
+    }
+
+    public static T Find<T>() where T : Object
+    {
+        return Object.FindObjectOfType<T>();
+    }
+
+    public static void Frames(float seconds)
+    {
+        for (int i = 0; i < Mathf.RoundToInt(seconds * 60); i++)
+            EngineHost.Step(1f / 60f);
+    }
+}
