@@ -56,7 +56,6 @@ public class Ghost : MonoBehaviour {
         if (this.gameObject.activeInHierarchy)
         {
             StopAllCoroutines();
-            _FearedObject.IsVisible = false;
             gameObject.SetActive(false);
             ghostSpawner.FinishSpawning();
             AudioManager.Instance.Play("Ghost Die");

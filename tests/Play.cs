@@ -10,21 +10,15 @@ using Xunit;
 /// </summary>
 static class Play
 {
-    public static string Run(string scene, string commands)
+    public static string Run(string scene, string commands, System.Action setup = null)
     {
         EngineHost.Reset();
         Scenes.RegisterAll();
+        if (setup != null)
+            setup();
         StringWriter output = new StringWriter();
         Program.Run(new StringReader(commands), output, scene);
         Assert.Empty(EngineHost.Exceptions);
-        return output.ToString();
-    }
-
-    /// <summary>Goes on in the same world with more commands.</summary>
-    public static string More(string commands)
-    {
-        StringWriter output = new StringWriter();
-        Program.Run(new StringReader(commands), output, null);
         return output.ToString();
     }
 

@@ -63,8 +63,8 @@ public static partial class EngineHost
     }
 
     /// <summary>
-    /// One frame: input edges, Start, FixedUpdate, Update, coroutines, delayed destroys, audio,
-    /// Tick (tweens, Spine), LateUpdate, 2D triggers, mouse messages, visibility messages, then a
+    /// One frame: input edges, Start, FixedUpdate, 2D triggers, Update, coroutines, delayed destroys,
+    /// audio, Tick (tweens, Spine), LateUpdate, mouse messages, visibility messages, then a
     /// pending scene load.
     /// </summary>
     public static void Step(float dt)
@@ -79,13 +79,13 @@ public static partial class EngineHost
 
         RunStarts();
         CallAll("FixedUpdate");
+        Physics2D.UpdateTriggers();
         CallAll("Update");
         RunCoroutines();
         RunDelayedDestroys();
         AudioSource.Advance(deltaTime);
         RaiseTick(deltaTime);
         CallAll("LateUpdate");
-        Physics2D.UpdateTriggers();
         Physics.UpdateMouse();
         Renderer.UpdateVisibility();
 
