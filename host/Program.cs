@@ -89,8 +89,9 @@ public static class Program
 
     static void Usage(TextWriter output, string usage) { output.WriteLine("error: usage: " + usage); }
 
-    /// <summary>What shows: the scene, visible texts with their alpha, enabled images and sprites,
-    /// the screen fader's cover and the sounds playing, in object creation order.</summary>
+    /// <summary>What shows, in object creation order: the scene, each text on an active object with
+    /// its alpha and colour (RGB hex), each enabled image and sprite with its sprite's name and alpha,
+    /// the screen fader's cover while not clear, and each sound playing.</summary>
     static void PrintScreen(TextWriter output)
     {
         output.WriteLine("scene " + EngineHost.CurrentScene);
@@ -99,10 +100,10 @@ public static class Program
             if (go == null || !go.activeInHierarchy) continue;
             Text text = go.GetComponent<Text>();
             if (text != null && text.enabled && !string.IsNullOrEmpty(text.text))
-                output.WriteLine("text " + Quote(text.text) + " alpha " + Alpha(text.color));
+                output.WriteLine("text " + Quote(text.text) + " alpha " + Alpha(text.color) + " color " + Rgb(text.color));
             TextMesh mesh = go.GetComponent<TextMesh>();
             if (mesh != null && !string.IsNullOrEmpty(mesh.text))
-                output.WriteLine("text " + Quote(mesh.text) + " alpha " + Alpha(mesh.color));
+                output.WriteLine("text " + Quote(mesh.text) + " alpha " + Alpha(mesh.color) + " color " + Rgb(mesh.color));
             Image image = go.GetComponent<Image>();
             if (image != null && image.enabled)
                 output.WriteLine("image " + SpriteName(image.sprite) + " alpha " + Alpha(image.color));
@@ -121,6 +122,10 @@ public static class Program
     static string SpriteName(Sprite sprite) { return sprite != null ? sprite.name : "(none)"; }
 
     static string Alpha(Color c) { return c.a.ToString("0.00", CultureInfo.InvariantCulture); }
+
+    static string Rgb(Color c) { return Hex(c.r) + Hex(c.g) + Hex(c.b); }
+
+    static string Hex(float v) { return ((int)Math.Round(Mathf.Clamp01(v) * 255)).ToString("X2"); }
 
     static string Quote(string s) { return "\"" + s.Replace("\n", "\\n") + "\""; }
 }
