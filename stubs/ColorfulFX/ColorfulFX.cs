@@ -24,7 +24,7 @@ public class CC_Technicolor : MonoBehaviour
 
 public class CC_Glitch : MonoBehaviour
 {
-    public enum Mode { Interferences, Tearing, Complete }
+    public enum Mode { Interferences, Complete }
 
     public class InterferenceSettings
     {

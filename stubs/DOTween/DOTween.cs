@@ -48,12 +48,11 @@ namespace DG.Tweening
         }
 
         /// <summary>
-        /// Stops every running tween of target where it is, without OnComplete (with complete, as
-        /// Complete does). Returns how many were stopped.
+        /// Stops every running tween of target where it is, without OnComplete. Returns how many
+        /// were stopped.
         /// </summary>
         public static int Kill(object target, bool complete = false)
         {
-            if (complete) return Complete(target);
             int n = 0;
             foreach (Tween t in TweenManager.Matching(target)) { TweenManager.Remove(t); n++; }
             return n;

@@ -26,12 +26,12 @@ namespace DG.Tweening
                 endValue, duration, Interpolation.Lerp);
 
         /// <summary>Turns localRotation to the euler angles endValue the shortest way (RotateMode.Fast).</summary>
-        public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) =>
+        public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode) =>
             Run(target, () => target.localRotation, q => target.localRotation = q, Quaternion.Euler(endValue), duration, Interpolation.Slerp);
 
-        public static Tweener DOShakePosition(this Transform target, float duration, float strength = 1f, int vibrato = 10,
-                                              float randomness = 90f, bool snapping = false) =>
-            TweenManager.Add(new ShakeTweener(target, duration, strength, vibrato, randomness, snapping));
+        public static Tweener DOShakePosition(this Transform target, float duration, float strength, int vibrato,
+                                              float randomness, bool snapping) =>
+            TweenManager.Add(new ShakeTweener(target, duration, strength, vibrato, randomness));
 
         public static Tweener DOColor(this SpriteRenderer target, Color endValue, float duration) =>
             Run(target, () => target.color, c => target.color = c, endValue, duration, Interpolation.Lerp);

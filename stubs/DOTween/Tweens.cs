@@ -99,17 +99,15 @@ namespace DG.Tweening
         readonly Transform transform;
         readonly float strength, randomness;
         readonly int vibrato;
-        readonly bool snapping;
         Vector3[] points;
 
-        internal ShakeTweener(Transform transform, float duration, float strength, int vibrato, float randomness, bool snapping)
+        internal ShakeTweener(Transform transform, float duration, float strength, int vibrato, float randomness)
         {
             target = this.transform = transform;
             this.duration = Math.Max(0f, duration);
             this.strength = strength;
             this.vibrato = vibrato;
             this.randomness = randomness;
-            this.snapping = snapping;
         }
 
         void Begin()
@@ -141,7 +139,6 @@ namespace DG.Tweening
             float p = elapsed / duration * (points.Length - 1);
             int i = (int)p;
             Vector3 v = Plugins.Options.Interpolation.Lerp(points[i], points[i + 1], p - i);
-            if (snapping) v = new Vector3((float)Math.Round(v.x), (float)Math.Round(v.y), (float)Math.Round(v.z));
             transform.localPosition = v;
             return -1f;
         }

@@ -1,7 +1,6 @@
 // Stand-in for Unity's UnityEngine.Camera and GeometryUtility (not the real engine): perspective
-// (or orthographic) projection onto the fixed 1280x720 screen; nothing is drawn.
+// projection onto the fixed 1280x720 screen; nothing is drawn.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine;
@@ -13,12 +12,8 @@ public class Camera : Behaviour
     public float nearClipPlane = 0.3f;
     public float farClipPlane = 1000f;
     public float depth;
-    public bool orthographic;
-    public float orthographicSize = 5f;
-    public int cullingMask = -1;
-    float? _aspect;
 
-    public float aspect { get { return _aspect ?? pixelWidth / (float)pixelHeight; } set { _aspect = value; } }
+    public float aspect { get { return pixelWidth / (float)pixelHeight; } }
     public int pixelWidth => Screen.width;
     public int pixelHeight => Screen.height;
 
@@ -45,8 +40,6 @@ public class Camera : Behaviour
     public Vector3 WorldToViewportPoint(Vector3 position)
     {
         Vector3 c = ToCamera(position);
-        if (orthographic)
-            return new Vector3(0.5f + c.x / (2f * orthographicSize * aspect), 0.5f + c.y / (2f * orthographicSize), c.z);
         float z = Math.Abs(c.z) < 1e-7f ? 1e-7f : c.z;
         float h = 2f * z * TanHalf;
         return new Vector3(0.5f + c.x / (h * aspect), 0.5f + c.y / h, c.z);
@@ -55,7 +48,7 @@ public class Camera : Behaviour
     public Vector3 ViewportToWorldPoint(Vector3 position)
     {
         float z = position.z;
-        float h = orthographic ? 2f * orthographicSize : 2f * z * TanHalf;
+        float h = 2f * z * TanHalf;
         return FromCamera(new Vector3((position.x - 0.5f) * h * aspect, (position.y - 0.5f) * h, z));
     }
 
@@ -69,12 +62,10 @@ public class Camera : Behaviour
     public Ray ViewportPointToRay(Vector3 position)
     {
         Vector3 origin = ViewportToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
-        Vector3 dir = orthographic ? transform.forward : origin - transform.position;
+        Vector3 dir = origin - transform.position;
         return new Ray(origin, dir);
     }
     public Ray ScreenPointToRay(Vector3 position) => ViewportPointToRay(ScreenToViewportPoint(position));
-
-    internal bool Sees(GameObject g) => (cullingMask & (1 << g.layer)) != 0;
 }
 
 public static class GeometryUtility

@@ -22,7 +22,7 @@ public static partial class EngineHost
 
     /// <summary>
     /// Loads at once: destroys the current scene's objects (not DontDestroyOnLoad ones), prints
-    /// "[scene] NAME", builds the scene, then sends Awake/OnEnable and raises sceneLoaded.
+    /// "[scene] NAME", builds the scene, then sends Awake/OnEnable.
     /// </summary>
     public static void LoadScene(string name)
     {
@@ -35,7 +35,6 @@ public static partial class EngineHost
         CurrentScene = name;
         Output("[scene] " + name);
         Build(build);
-        UnityEngine.SceneManagement.SceneManager.RaiseSceneLoaded(name);
     }
 
     public static string CurrentScene { get; private set; }
@@ -63,29 +62,23 @@ public static partial class EngineHost
     }
 
     /// <summary>
-    /// One frame: input edges, Start, FixedUpdate, 2D triggers, Update, coroutines, delayed destroys,
-    /// audio, Tick (tweens, Spine), LateUpdate, mouse messages, visibility messages, then a
-    /// pending scene load.
+    /// One frame: input edges, Start, 2D triggers, Update, coroutines, audio, Tick (tweens, Spine),
+    /// mouse messages, visibility messages, then a pending scene load.
     /// </summary>
     public static void Step(float dt)
     {
         if (dt < 0f) dt = 0f;
         frame++;
-        deltaTime = dt * Time.timeScale;
-        unscaledDeltaTime = dt;
+        deltaTime = dt;
         time += deltaTime;
-        unscaledTime += dt;
         Input.BeginFrame();
 
         RunStarts();
-        CallAll("FixedUpdate");
         Physics2D.UpdateTriggers();
         CallAll("Update");
         RunCoroutines();
-        RunDelayedDestroys();
         AudioSource.Advance(deltaTime);
         RaiseTick(deltaTime);
-        CallAll("LateUpdate");
         Physics.UpdateMouse();
         Renderer.UpdateVisibility();
 
@@ -111,16 +104,13 @@ public static partial class EngineHost
         }
         objects.Clear();
         coroutines.Clear();
-        delayed.Clear();
         pendingScene = null;
         suspend = 0;
         frame = 0;
-        time = unscaledTime = 0;
-        deltaTime = unscaledDeltaTime = 0f;
-        Time.timeScale = 1f;
+        time = 0;
+        deltaTime = 0f;
         Input.ResetState();
         PlayerPrefs.DeleteAll();
-        Cursor.ResetState();
         Physics2D.ResetState();
         Physics.ResetState();
         Renderer.ResetState();
@@ -142,11 +132,10 @@ public static partial class EngineHost
 
     internal static readonly List<GameObject> objects = new List<GameObject>();
     internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-    static readonly List<(Object obj, double at)> delayed = new List<(Object, double)>();
     internal static string pendingScene;
     internal static int frame;
-    internal static double time, unscaledTime;
-    internal static float deltaTime, unscaledDeltaTime;
+    internal static double time;
+    internal static float deltaTime;
     static int suspend;     // > 0 while a scene is built: Awake/OnEnable wait
 
     internal static void Register(GameObject g) => objects.Add(g);
@@ -202,14 +191,6 @@ public static partial class EngineHost
         }
     }
 
-    static void RunDelayedDestroys()
-    {
-        if (delayed.Count == 0) return;
-        var due = delayed.Where(d => time >= d.at - 1e-6).ToArray();
-        delayed.RemoveAll(d => time >= d.at - 1e-6);
-        foreach (var d in due) if (!Object.IsNull(d.obj)) DestroyNow(d.obj);
-    }
-
     // ---------------------------------------------------------------- messages
 
     static readonly Dictionary<(Type, string, bool), MethodInfo> methodCache = new Dictionary<(Type, string, bool), MethodInfo>();
@@ -218,9 +199,9 @@ public static partial class EngineHost
     /// The method of that name on the most derived class that declares it, at any access level
     /// (searching up to MonoBehaviour): one taking the argument, else one taking nothing.
     /// </summary>
-    internal static MethodInfo FindMethod(Type type, string name, object arg, bool hasArg = true)
+    internal static MethodInfo FindMethod(Type type, string name, object arg)
     {
-        hasArg = hasArg && arg != null;
+        bool hasArg = arg != null;
         var key = (type, name, hasArg);
         if (methodCache.TryGetValue(key, out MethodInfo found)) return found;
         const BindingFlags flags = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
@@ -236,34 +217,25 @@ public static partial class EngineHost
         return found;
     }
 
-    internal static bool Send(MonoBehaviour target, string message) => Send(target, message, null, false);
-    internal static bool Send(MonoBehaviour target, string message, object arg, bool hasArg)
+    internal static void Send(MonoBehaviour target, string message) => Send(target, message, null);
+    internal static void Send(MonoBehaviour target, string message, object arg)
     {
-        MethodInfo m = FindMethod(target.GetType(), message, arg, hasArg);
-        if (m == null) return false;
-        var ps = m.GetParameters();
-        if (ps.Length == 1 && !ps[0].ParameterType.IsInstanceOfType(arg) && arg != null) return false;
-        try
-        {
-            object result = m.Invoke(target, ps.Length == 1 ? new[] { arg } : null);
-            if (result is IEnumerator e && !target.destroyed && target.go.activeInHierarchy) StartRoutine(target, e, message);
-        }
+        MethodInfo m = FindMethod(target.GetType(), message, arg);
+        if (m == null) return;
+        try { m.Invoke(target, m.GetParameters().Length == 1 ? new[] { arg } : null); }
         catch (Exception e) { ReportException(e); }
-        return true;
     }
 
     /// <summary>Sends a message to the scripts on one object; onlyEnabled skips disabled ones.</summary>
-    internal static bool SendToObject(GameObject g, string message, object arg, bool onlyEnabled)
+    internal static void SendToObject(GameObject g, string message, object arg, bool onlyEnabled)
     {
-        bool any = false;
-        if (Object.IsNull(g)) return false;
+        if (Object.IsNull(g)) return;
         foreach (Component c in g.components.ToArray())
         {
             if (!(c is MonoBehaviour m) || m.destroyed || !m.awoken) continue;
             if (onlyEnabled && !m.enabledState) continue;
-            any |= Send(m, message, arg, arg != null);
+            Send(m, message, arg);
         }
-        return any;
     }
 
     // ---------------------------------------------------------------- lifecycle
@@ -359,17 +331,10 @@ public static partial class EngineHost
         foreach (Transform c in t.children) Collect(c, list);
     }
 
-    internal static void DestroyLater(Object o, float t) => delayed.Add((o, time + t));
-
     internal static void DestroyNow(Object o)
     {
-        switch (o)
-        {
-            case GameObject g: DestroyGameObjects(g); break;
-            case Transform _: Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead."); break;
-            case Component c: DestroyComponent(c); break;
-            default: o.destroyed = true; break;
-        }
+        if (o is GameObject g) DestroyGameObjects(g);
+        else DestroyComponent((Component)o);
     }
 
     // OnDisable to all, then OnDestroy to all, then all are gone: while the messages run, every
@@ -409,21 +374,6 @@ public static partial class EngineHost
         c.go.components.Remove(c);
     }
 
-    internal static List<Object> FindAll(Type type, bool includeInactive, bool firstOnly)
-    {
-        var list = new List<Object>();
-        foreach (GameObject g in objects)
-        {
-            if (g.destroyed || (!includeInactive && !g.activeInHierarchy)) continue;
-            if (type.IsInstanceOfType(g)) list.Add(g);
-            else
-                foreach (Component c in g.components)
-                    if (!c.destroyed && type.IsInstanceOfType(c)) list.Add(c);
-            if (firstOnly && list.Count > 0) break;
-        }
-        return list;
-    }
-
     // ---------------------------------------------------------------- coroutines
 
     internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine, string method)
@@ -448,37 +398,16 @@ public static partial class EngineHost
         try { more = co.routine.MoveNext(); }
         catch (Exception e) { ReportException(e); more = false; }
         if (co.done) return;
-        if (!more) { Finish(co); return; }
+        if (!more) { co.done = true; return; }
 
         object y = co.routine.Current;
         co.resumeFrame = frame + 1;
         co.resumeTime = double.MinValue;
-        co.waitFor = null;
-        switch (y)
-        {
-            case WaitForSeconds w: co.resumeTime = time + w.seconds; break;
-            case Coroutine c: if (!c.done) co.waitFor = c; break;
-            case IEnumerator e:
-                Coroutine child = StartRoutine(co.owner, e, null);
-                if (child != null && !child.done) co.waitFor = child;
-                break;
-        }
-    }
-
-    static void Finish(Coroutine co)
-    {
-        co.done = true;
-        foreach (Coroutine w in coroutines.ToArray())
-            if (w.waitFor == co && !w.done && !Object.IsNull(w.owner) && w.owner.go.activeInHierarchy && frame >= w.resumeFrame)
-            {
-                w.waitFor = null;
-                Advance(w);
-            }
+        if (y is WaitForSeconds w) co.resumeTime = time + w.seconds;
     }
 
     static bool Ready(Coroutine co) =>
-        frame >= co.resumeFrame && time >= co.resumeTime - 1e-6 &&
-        (co.waitFor == null || co.waitFor.done);
+        frame >= co.resumeFrame && time >= co.resumeTime - 1e-6;
 
     static void RunCoroutines()
     {
@@ -496,7 +425,4 @@ public static partial class EngineHost
         foreach (Coroutine co in coroutines)
             if (co.owner == (object)owner && !co.done && which(co)) co.done = true;
     }
-
-    internal static bool HasRoutine(MonoBehaviour owner, Func<Coroutine, bool> which) =>
-        coroutines.Any(co => co.owner == (object)owner && !co.done && which(co));
 }

@@ -1,6 +1,6 @@
 // Stand-in for Unity's UnityEngine physics (not the real engine): ray casts against 3D box
 // colliders, 2D colliders (box, circle, edge) in the world XY plane with
-// OnTriggerEnter2D/Stay2D/Exit2D on overlap, and the OnMouseDown/Drag/Up messages. No simulation.
+// OnTriggerEnter2D/Exit2D on overlap, and the OnMouseDown/Drag/Up messages. No simulation.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,8 +10,6 @@ namespace UnityEngine;
 public struct RaycastHit
 {
     internal Collider m_Collider;
-    public Vector3 point;
-    public Vector3 normal;
     public float distance;
     public Collider collider => m_Collider;
     public Transform transform => m_Collider != null ? m_Collider.transform : null;
@@ -19,37 +17,31 @@ public struct RaycastHit
 
 public abstract class Collider : Component
 {
-    public bool enabled = true;
-    public bool isTrigger;
-    public abstract Bounds bounds { get; }
-    internal abstract bool Cast(Ray ray, out float distance, out Vector3 normal);
+    internal abstract bool Cast(Ray ray, out float distance);
 
     public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
     {
         hitInfo = default(RaycastHit);
-        if (!Cast(ray, out float d, out Vector3 n) || d > maxDistance) return false;
-        hitInfo = new RaycastHit { m_Collider = this, point = ray.GetPoint(d), normal = n, distance = d };
+        if (!Cast(ray, out float d) || d > maxDistance) return false;
+        hitInfo = new RaycastHit { m_Collider = this, distance = d };
         return true;
     }
-    internal bool Live => !destroyed && enabled && go.activeInHierarchy;
+    internal bool Live => !destroyed && go.activeInHierarchy;
 }
 
-/// <summary>An oriented box: center and size in the object's local space, scaled by its transform.</summary>
+/// <summary>An oriented box: size in the object's local space around its origin, scaled by its transform.</summary>
 public class BoxCollider : Collider
 {
-    public Vector3 center = Vector3.zero;
     public Vector3 size = Vector3.one;
 
-    public override Bounds bounds => EngineHost.WorldBounds(transform, center, size);
-
-    internal override bool Cast(Ray ray, out float distance, out Vector3 normal)
+    internal override bool Cast(Ray ray, out float distance)
     {
-        distance = 0f; normal = Vector3.zero;
+        distance = 0f;
         Transform t = transform;
-        Vector3 o = t.InverseTransformPoint(ray.origin) - center;
+        Vector3 o = t.InverseTransformPoint(ray.origin);
         Vector3 d = t.InverseTransformPoint(ray.origin + ray.direction) - t.InverseTransformPoint(ray.origin);
         float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
-        int axis = -1; float sign = 0f;
+        int axis = -1;
         for (int i = 0; i < 3; i++)
         {
             float h = Math.Abs(size[i]) * 0.5f;
@@ -59,48 +51,33 @@ public class BoxCollider : Collider
                 continue;
             }
             float t1 = (-h - o[i]) / d[i], t2 = (h - o[i]) / d[i];
-            float s = -1f;
-            if (t1 > t2) { float tmp = t1; t1 = t2; t2 = tmp; s = 1f; }
-            if (t1 > tmin) { tmin = t1; axis = i; sign = s; }
+            if (t1 > t2) { float tmp = t1; t1 = t2; t2 = tmp; }
+            if (t1 > tmin) { tmin = t1; axis = i; }
             if (t2 < tmax) tmax = t2;
             if (tmin > tmax) return false;
         }
         if (tmin < 0f || axis < 0) return false;   // starts inside: no hit, as in Unity
         distance = tmin;
-        Vector3 n = Vector3.zero;
-        n[axis] = sign;
-        normal = t.TransformDirection(n).normalized;
         return true;
     }
 }
 
 public static class Physics
 {
-    public const int IgnoreRaycastLayer = 4;
-    public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-    public static bool queriesHitTriggers = true;
-
-    public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) =>
-        Nearest(new Ray(origin, direction), maxDistance, layerMask, out _);
-    public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) =>
-        Nearest(new Ray(origin, direction), maxDistance, layerMask, out hitInfo);
-    public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) =>
-        Nearest(ray, maxDistance, layerMask, out _);
-    public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) =>
-        Nearest(ray, maxDistance, layerMask, out hitInfo);
+    public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) => Nearest(new Ray(origin, direction), out hitInfo);
+    public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Nearest(ray, out hitInfo);
 
     internal static IEnumerable<Collider> Colliders() =>
         EngineHost.objects.ToArray().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).Where(c => c.Live);
 
-    // The nearest hit among live 3D colliders on the layers of the mask (triggers included).
-    static bool Nearest(Ray ray, float maxDistance, int layerMask, out RaycastHit hit)
+    // The nearest hit among live 3D colliders.
+    static bool Nearest(Ray ray, out RaycastHit hit)
     {
         hit = default(RaycastHit);
         bool found = false;
         if (ray.direction.sqrMagnitude < 1e-12f) return false;
         foreach (Collider c in Colliders())
-            if ((layerMask & (1 << c.gameObject.layer)) != 0 && (!c.isTrigger || queriesHitTriggers) &&
-                c.Raycast(ray, out RaycastHit h, maxDistance) && (!found || h.distance < hit.distance))
+            if (c.Raycast(ray, out RaycastHit h, Mathf.Infinity) && (!found || h.distance < hit.distance))
             {
                 hit = h;
                 found = true;
@@ -158,11 +135,11 @@ public static class Physics
                 }
             }
             foreach (Collider c in Colliders())
-                if (cam.Sees(c.gameObject) && c.gameObject.layer != 2 && c.Raycast(ray, out RaycastHit h, cam.farClipPlane))
+                if (c.Raycast(ray, out RaycastHit h, cam.farClipPlane))
                     Offer(c.gameObject, h.distance);
             foreach (Collider2D c in Physics2D.Colliders())
             {
-                if (!cam.Sees(c.gameObject) || c.gameObject.layer == 2 || Math.Abs(ray.direction.z) < 1e-9f) continue;
+                if (Math.Abs(ray.direction.z) < 1e-9f) continue;
                 float d = (c.transform.position.z - ray.origin.z) / ray.direction.z;
                 if (d < 0f) continue;
                 if (c.OverlapPoint(ray.GetPoint(d))) Offer(c.gameObject, d);
@@ -177,25 +154,8 @@ public static class Physics
 
 public abstract class Collider2D : Behaviour
 {
-    public Vector2 offset = Vector2.zero;
-    public bool isTrigger;
-
     /// <summary>The shape in world XY: a filled polygon (closed) or a polyline/point, widened by radius.</summary>
     internal abstract Shape2D Shape();
-
-    public Bounds bounds
-    {
-        get
-        {
-            Shape2D s = Shape();
-            Vector2 mn = s.points[0], mx = s.points[0];
-            foreach (Vector2 p in s.points) { mn = Vector2.Min(mn, p); mx = Vector2.Max(mx, p); }
-            var r = new Vector2(s.radius, s.radius);
-            var b = new Bounds();
-            b.SetMinMax(new Vector3(mn.x - r.x, mn.y - r.y, transform.position.z), new Vector3(mx.x + r.x, mx.y + r.y, transform.position.z));
-            return b;
-        }
-    }
 
     public bool OverlapPoint(Vector2 point)
     {
@@ -205,7 +165,7 @@ public abstract class Collider2D : Behaviour
 
     internal Vector2 World(Vector2 local)
     {
-        Vector3 p = transform.TransformPoint(new Vector3(local.x + offset.x, local.y + offset.y, 0f));
+        Vector3 p = transform.TransformPoint(new Vector3(local.x, local.y, 0f));
         return new Vector2(p.x, p.y);
     }
     internal float ScaleFactor { get { Vector3 s = transform.lossyScale; return Math.Max(Math.Abs(s.x), Math.Abs(s.y)); } }
@@ -215,12 +175,11 @@ public abstract class Collider2D : Behaviour
 public class BoxCollider2D : Collider2D
 {
     public Vector2 size = Vector2.one;
-    public float edgeRadius;
     internal override Shape2D Shape()
     {
         float hx = size.x / 2f, hy = size.y / 2f;
         return new Shape2D(new[] { World(new Vector2(-hx, -hy)), World(new Vector2(hx, -hy)), World(new Vector2(hx, hy)), World(new Vector2(-hx, hy)) },
-            true, edgeRadius * ScaleFactor);
+            true, 0f);
     }
 }
 
@@ -234,7 +193,7 @@ public class EdgeCollider2D : Collider2D
 {
     Vector2[] _points = { new Vector2(-0.5f, 0f), new Vector2(0.5f, 0f) };
     public float edgeRadius;
-    public Vector2[] points { get { return (Vector2[])_points.Clone(); } set { _points = value != null && value.Length >= 2 ? (Vector2[])value.Clone() : _points; } }
+    public Vector2[] points { set { _points = value != null && value.Length >= 2 ? (Vector2[])value.Clone() : _points; } }
     internal override Shape2D Shape() => new Shape2D(_points.Select(World).ToArray(), false, edgeRadius * ScaleFactor);
 }
 
@@ -313,8 +272,8 @@ public static class Physics2D
         EngineHost.objects.ToArray().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider2D>()).Where(c => c.Live).ToList();
 
     // Each frame: pairs of live 2D colliders on different objects that began to overlap get
-    // OnTriggerEnter2D, those still overlapping OnTriggerStay2D, those that stopped (or whose
-    // collider went away) OnTriggerExit2D; each object receives the other's collider.
+    // OnTriggerEnter2D, those that stopped (or whose collider went away) OnTriggerExit2D; each
+    // object receives the other's collider.
     internal static void UpdateTriggers()
     {
         List<Collider2D> cols = Colliders();
@@ -332,7 +291,7 @@ public static class Physics2D
         foreach (var pair in before)
             if (!now.ContainsKey(pair.Key)) Message(pair.Value.a, pair.Value.b, "OnTriggerExit2D");
         foreach (var pair in now)
-            Message(pair.Value.Item1, pair.Value.Item2, before.ContainsKey(pair.Key) ? "OnTriggerStay2D" : "OnTriggerEnter2D");
+            if (!before.ContainsKey(pair.Key)) Message(pair.Value.Item1, pair.Value.Item2, "OnTriggerEnter2D");
     }
 
     static void Message(Collider2D a, Collider2D b, string message)

@@ -1,12 +1,11 @@
 // Stand-in for Unity's UnityEngine.Transform (not the real engine): a full position, rotation and
 // scale hierarchy; world values are computed through the parents.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine;
 
-public class Transform : Component, IEnumerable
+public class Transform : Component
 {
     internal Transform parentInternal;
     internal readonly List<Transform> children = new List<Transform>();
@@ -22,10 +21,7 @@ public class Transform : Component, IEnumerable
 
     public Transform parent { get { return parentInternal; } set { SetParent(value, true); } }
     public Transform root { get { Transform t = this; while (t.parentInternal != null) t = t.parentInternal; return t; } }
-    public int childCount => children.Count;
-    public Transform GetChild(int index) => children[index];
 
-    public void SetParent(Transform newParent) => SetParent(newParent, true);
     public void SetParent(Transform newParent, bool worldPositionStays)
     {
         if (IsNull(newParent)) newParent = null;
@@ -61,13 +57,11 @@ public class Transform : Component, IEnumerable
         get { return parentInternal == null ? _localRotation : parentInternal.rotation * _localRotation; }
         set { localRotation = parentInternal == null ? value : Quaternion.Inverse(parentInternal.rotation) * value; }
     }
-    public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+    public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
     public Vector3 localEulerAngles { get { return _localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
     public Vector3 lossyScale => parentInternal == null ? _localScale : Vector3.Scale(parentInternal.lossyScale, _localScale);
 
-    public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-    public Vector3 right => rotation * Vector3.right;
-    public Vector3 up => rotation * Vector3.up;
+    public Vector3 forward { get { return rotation * Vector3.forward; } }
 
     public Vector3 TransformPoint(Vector3 p)
     {
@@ -80,41 +74,11 @@ public class Transform : Component, IEnumerable
         Vector3 v = Quaternion.Inverse(_localRotation) * (q - _localPosition);
         return new Vector3(Div(v.x, _localScale.x), Div(v.y, _localScale.y), Div(v.z, _localScale.z));
     }
-    public Vector3 TransformDirection(Vector3 d) => rotation * d;
-    public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
     public void LookAt(Transform target) { if (target != null) LookAt(target.position, Vector3.up); }
-    public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
     public void LookAt(Vector3 worldPosition, Vector3 worldUp)
     {
         Vector3 d = worldPosition - position;
         if (d.sqrMagnitude > 1e-12f) rotation = Quaternion.LookRotation(d, worldUp);
     }
-
-    public void Rotate(Vector3 eulers) => Rotate(eulers, Space.Self);
-    public void Rotate(Vector3 eulers, Space relativeTo)
-    {
-        Quaternion q = Quaternion.Euler(eulers);
-        if (relativeTo == Space.Self) localRotation = _localRotation * q;
-        else rotation = q * rotation;
-    }
-    public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z), Space.Self);
-
-    /// <summary>Finds a child by name, or by a path of names separated by '/'.</summary>
-    public Transform Find(string n)
-    {
-        Transform t = this;
-        foreach (string part in n.Split('/'))
-        {
-            if (part.Length == 0) continue;
-            Transform next = null;
-            foreach (Transform c in t.children) if (c.name == part) { next = c; break; }
-            if (next == null) return null;
-            t = next;
-        }
-        return t;
-    }
-    public Transform FindChild(string n) => Find(n);
-
-    public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 }
