@@ -2,8 +2,8 @@
 // requires, with the inspector values the code reads, placeholder text and blank placeholder art
 // (zero-byte files under src/Resources). GameScene is built in GameScene.cs.
 //
-// Objects are made inactive and all activated at the end of a builder, so every field is set
-// before any Awake runs, as when Unity loads a scene.
+// The engine holds Awake and OnEnable back until a builder ends (EngineHost.Build), so every field
+// is set before any Awake runs, as when Unity loads a scene.
 //
 // MenuScene: the camera stands at (0, 0, -10) looking along +z with a 60 degree field of view
 // (Screen 1280x720), the entries' box colliders are 4 x 0.8 units at y = 1, 0, -1, z = 0.
@@ -11,7 +11,6 @@
 //   "Start"   (OpeningScene) at 640 422   (x 515..765, y 397..447)
 //   "Credits" (CreditScene)  at 640 360   (x 515..765, y 335..385)
 //   "Exit"    (quits)        at 640 298   (x 515..765, y 273..323)
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -28,27 +27,16 @@ public static class Scenes
         EngineHost.RegisterScene("GameOverScene", GameOver);
     }
 
-    static readonly List<GameObject> made = new List<GameObject>();
-
-    /// <summary>A new inactive object, optionally a child at a local position.</summary>
-    static GameObject Make(string name, GameObject parent = null, Vector3 position = default(Vector3))
+    /// <summary>A new object, optionally a child at a local position.</summary>
+    internal static GameObject Make(string name, GameObject parent = null, Vector3 position = default(Vector3))
     {
         GameObject go = new GameObject(name);
-        go.SetActive(false);
-        if (parent != null) go.transform.parent = parent.transform;
+        if (parent != null) go.transform.SetParent(parent.transform, false);
         go.transform.localPosition = position;
-        made.Add(go);
         return go;
     }
 
-    /// <summary>Activates everything made, parents first (creation order).</summary>
-    static void ActivateAll()
-    {
-        foreach (GameObject go in made) go.SetActive(true);
-        made.Clear();
-    }
-
-    static Sprite LoadSprite(string path)
+    internal static Sprite LoadSprite(string path)
     {
         Sprite sprite = Resources.Load<Sprite>(path);
         if (sprite == null) Debug.LogWarning("missing placeholder sprite Resources/" + path);
@@ -65,7 +53,7 @@ public static class Scenes
     }
 
     /// <summary>The full-screen cover SceneManager fades; it starts black so a new scene fades in.</summary>
-    static ScreenFader Fader()
+    internal static ScreenFader Fader()
     {
         GameObject go = Make("ScreenFader");
         go.AddComponent<GUITexture>().color = Color.black;
@@ -90,7 +78,6 @@ public static class Scenes
         controller.FadeDuration = 1;
         Image image = Make("SplashImage", splash).AddComponent<Image>();
         image.color = new Color(1, 1, 1, 0);
-        ActivateAll();
     }
 
     static void Menu()
@@ -108,7 +95,6 @@ public static class Scenes
             MenuEntry(menu, "Credits", "CreditScene", 0),
             MenuEntry(menu, "Exit", "Exit", -1),
         };
-        ActivateAll();
     }
 
     static MenuItems MenuEntry(GameObject menu, string label, string target, float y)
@@ -130,7 +116,6 @@ public static class Scenes
         story.OpeningDuration = new[] { 2f, 2f, 2f, 2f, 2f, 2f };
         story.OpeningAudio = new[] { "", "", "opening_voice", "", "", "" };
         story.OpeningColor = new[] { Color.white, Color.white, Color.red, Color.white, Color.white, Color.white };
-        ActivateAll();
     }
 
     static void Epilogue()
@@ -144,7 +129,6 @@ public static class Scenes
         story.BadEndingDuration = new[] { 2f, 2f, 2f };
         story.BadEndingAudio = new[] { "", "ending_voice", "" };
         story.BadEndingColor = new[] { Color.white, Color.red, Color.white };
-        ActivateAll();
     }
 
     /// <summary>Camera, fader, event manager, the story's popup text and its controllers.</summary>
@@ -180,12 +164,10 @@ public static class Scenes
         logo.color = new Color(1, 1, 1, 0);
         controller.LogoMaxi = logo;
         controller.LogoDuration = 4;
-        ActivateAll();
     }
 
     static void GameOver()
     {
         MainCamera(new Vector3(0, 0, -10));
-        ActivateAll();
     }
 }
