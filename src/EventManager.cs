@@ -13,7 +13,6 @@ public class EventManager : MonoBehaviour
     {
         public System.Delegate Handler;
         public System.Action<GameEvent> Invoke;
-        public bool Once;
     }
 
     private static EventManager _Instance;
@@ -38,15 +37,16 @@ public class EventManager : MonoBehaviour
 
     public void AddListener<T>(EventDelegate<T> handler) where T : GameEvent
     {
-        Add(handler, false);
+        Add(handler);
     }
 
     /// <summary>
-    /// The handler is removed before its first call, so it runs only once.
+    /// Adds the handler once: a second add of the same handler is not kept. It stays for every
+    /// later event.
     /// </summary>
     public void AddListenerOnce<T>(EventDelegate<T> handler) where T : GameEvent
     {
-        Add(handler, true);
+        Add(handler);
     }
 
     public void RemoveListener<T>(EventDelegate<T> handler) where T : GameEvent
@@ -70,13 +70,11 @@ public class EventManager : MonoBehaviour
         {
             if (!listeners.Contains(listener))
                 continue;
-            if (listener.Once)
-                listeners.Remove(listener);
             listener.Invoke(e);
         }
     }
 
-    private void Add<T>(EventDelegate<T> handler, bool once) where T : GameEvent
+    private void Add<T>(EventDelegate<T> handler) where T : GameEvent
     {
         List<Listener> listeners;
         if (!_Listeners.TryGetValue(typeof(T), out listeners))
@@ -88,6 +86,6 @@ public class EventManager : MonoBehaviour
         if (listeners.Exists(x => x.Handler.Equals(handler)))
             return;
 
-        listeners.Add(new Listener { Handler = handler, Invoke = e => handler((T)e), Once = once });
+        listeners.Add(new Listener { Handler = handler, Invoke = e => handler((T)e) });
     }
 }

@@ -14,9 +14,11 @@ public class GameJobTests
     const string ToCard =
         "wait 20.5\nlook -20 -10\nclick\nwait 1.5\nclick\nwait 1.5\n" +
         "look 40 -10\nclick\nwait 1\nlook 10 0\nclick\nwait 0.5\n";
-    const string DragLine = "mouse 515 360\nhold\nmouse 565 360\nmouse 615 360\nmouse 665 360\nmouse 715 360\nmouse 765 360\nrelease\nwait 1\n";
-    // From the card: the phone (its dialogue runs 10 s, a click puts it away) ...
-    const string Phone = "look -50 0\nclick\nwait 10.5\nclick\nwait 1.5\n";
+    // Drawn, the card's picture slides in; a click puts a picture away.
+    const string DragLine = "mouse 515 360\nhold\nmouse 565 360\nmouse 615 360\nmouse 665 360\nmouse 715 360\nmouse 765 360\nrelease\nwait 2\n";
+    const string PutAway = "click\nwait 1.5\n";
+    // From the card: the phone (its dialogue runs 10 s, then its picture is put away) ...
+    const string Phone = PutAway + "look -50 0\nclick\nwait 10.5\n" + PutAway;
     // ... then the door's half circle; the view ends on the door.
     const string Door = "look -10 20\nclick\nwait 0.5\nmouse 550 360\nhold\nmouse 577 423\nmouse 640 450\nmouse 703 423\nmouse 730 360\nrelease\nwait 1\n";
 
@@ -146,6 +148,7 @@ public class GameJobTests
         Assert.Contains("sprite BusinessCard", Screen(output, 1));
         Assert.DoesNotContain("sprite BusinessCard", Screen(output, 2));
         Assert.DoesNotContain("sprite Start", Screen(output, 2));
+        Assert.Contains("image BusinessCard alpha 1.00", Screen(output, 2));
         Assert.True(Done(PB.OBJECTIVES.STAGE1_GET_BUSINESS_CARD));
     }
 
@@ -240,9 +243,11 @@ public class GameJobTests
     [Fact]
     public void WithTheCardThePhoneTalksLineByLineAndOpensTheObjectivesWithoutItShowsItsOwnLine()
     {
-        string output = Run(ToCard + DragLine + "look -50 0\nclick\nwait 2.6\nscreen\nclick\nscreen\nwait 9\n");
+        string output = Run(ToCard + DragLine + PutAway + "look -50 0\nclick\nwait 2.6\nscreen\nlook 30 0\nclick\nscreen\nwait 9\n");
 
         Assert.Contains("text \"Phone: Hello, Joe's garage.\" alpha 1.00", Screen(output, 0));
+        Assert.Contains("image Handphone alpha 1.00", Screen(output, 0));
+        Assert.Contains("image Hand alpha 1.00", Screen(output, 1));
         Assert.Contains("sound phone_1", Screen(output, 0));
         Assert.Contains("text \"Phone: Your car broke down? Where are you?\"", Screen(output, 1));
         Assert.DoesNotContain("sound phone_1", Screen(output, 1));
