@@ -37,7 +37,17 @@ public class EventManager : MonoBehaviour
 
     public void AddListener<T>(EventDelegate<T> handler) where T : GameEvent
     {
-        Add(handler);
+        List<Listener> listeners;
+        if (!_Listeners.TryGetValue(typeof(T), out listeners))
+        {
+            listeners = new List<Listener>();
+            _Listeners[typeof(T)] = listeners;
+        }
+
+        if (listeners.Exists(x => x.Handler.Equals(handler)))
+            return;
+
+        listeners.Add(new Listener { Handler = handler, Invoke = e => handler((T)e) });
     }
 
     /// <summary>
@@ -46,7 +56,7 @@ public class EventManager : MonoBehaviour
     /// </summary>
     public void AddListenerOnce<T>(EventDelegate<T> handler) where T : GameEvent
     {
-        Add(handler);
+        AddListener(handler);
     }
 
     public void RemoveListener<T>(EventDelegate<T> handler) where T : GameEvent
@@ -72,20 +82,5 @@ public class EventManager : MonoBehaviour
                 continue;
             listener.Invoke(e);
         }
-    }
-
-    private void Add<T>(EventDelegate<T> handler) where T : GameEvent
-    {
-        List<Listener> listeners;
-        if (!_Listeners.TryGetValue(typeof(T), out listeners))
-        {
-            listeners = new List<Listener>();
-            _Listeners[typeof(T)] = listeners;
-        }
-
-        if (listeners.Exists(x => x.Handler.Equals(handler)))
-            return;
-
-        listeners.Add(new Listener { Handler = handler, Invoke = e => handler((T)e) });
     }
 }

@@ -247,8 +247,8 @@ public class GameJobTests
 
         Assert.Contains("text \"Phone: Hello, Joe's garage.\" alpha 1.00", Screen(output, 0));
         Assert.Contains("image Handphone alpha 1.00", Screen(output, 0));
-        Assert.Contains("image Hand alpha 1.00", Screen(output, 1));
         Assert.Contains("sound phone_1", Screen(output, 0));
+        Assert.Contains("image Hand alpha 1.00", Screen(output, 1));
         Assert.Contains("text \"Phone: Your car broke down? Where are you?\"", Screen(output, 1));
         Assert.DoesNotContain("sound phone_1", Screen(output, 1));
         Assert.Contains("[sound] phone_3", output);
