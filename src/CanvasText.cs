@@ -43,7 +43,7 @@ public class CanvasText : MonoBehaviour
         _TextUI.text = text;
         // Alpha is set to 0 first, so the fade always starts from hidden text.
         _TextUI.color = new Color(_TextUI.color.r, _TextUI.color.g, _TextUI.color.b, 0);
-        DOTween.To(() => _TextUI.color, x => _TextUI.color = x, new Color(_TextUI.color.r, _TextUI.color.g, _TextUI.color.b, 1), EnterDuration).OnComplete(OnPopUpCompleted);
+        DOTween.To(() => _TextUI.color, x => _TextUI.color = x, new Color(_TextUI.color.r, _TextUI.color.g, _TextUI.color.b, 1), EnterDuration).SetTarget(this).OnComplete(OnPopUpCompleted);
     }
 
     private void OnPopUpCompleted()
@@ -59,13 +59,13 @@ public class CanvasText : MonoBehaviour
         // Kills the tweens without finishing them, then hides the text at once with a zero-length
         // tween.
         DOTween.Kill(this, false);
-        DOTween.To(() => _TextUI.color, x => _TextUI.color = x, new Color(_TextUI.color.r, _TextUI.color.g, _TextUI.color.b, 0), 0).OnComplete(EndPopUpCompleted);
+        DOTween.To(() => _TextUI.color, x => _TextUI.color = x, new Color(_TextUI.color.r, _TextUI.color.g, _TextUI.color.b, 0), 0).SetTarget(this).OnComplete(EndPopUpCompleted);
     }
 
     private IEnumerator EndPopUp()
     {
         yield return new WaitForSeconds(ActiveDuration);
-        DOTween.To(() => _TextUI.color, x => _TextUI.color = x, new Color(_TextUI.color.r, _TextUI.color.g, _TextUI.color.b, 0), ExitDuration).OnComplete(EndPopUpCompleted);
+        DOTween.To(() => _TextUI.color, x => _TextUI.color = x, new Color(_TextUI.color.r, _TextUI.color.g, _TextUI.color.b, 0), ExitDuration).SetTarget(this).OnComplete(EndPopUpCompleted);
     }
 
     private void EndPopUpCompleted()

@@ -37,7 +37,7 @@ public class FadeInText : MonoBehaviour
         // A semicolon in the source text becomes a line break.
         _TextUI.text = _TextUI.text.Replace(";", "\n");
         _TextUI.color = new Color(_TextUI.color.r, _TextUI.color.g, _TextUI.color.b, 0);
-        DOTween.To(() => _TextUI.color, x => _TextUI.color = x, new Color(_TextUI.color.r, _TextUI.color.g, _TextUI.color.b, 1), EnterDuration).OnComplete(OnPopUpCompleted);
+        DOTween.To(() => _TextUI.color, x => _TextUI.color = x, new Color(_TextUI.color.r, _TextUI.color.g, _TextUI.color.b, 1), EnterDuration).SetTarget(this).OnComplete(OnPopUpCompleted);
     }
 
     void OnPopUpCompleted()
@@ -52,7 +52,7 @@ public class FadeInText : MonoBehaviour
         yield return new WaitForSeconds(ActiveDuration);
 
         // Fades alpha back to 0 after the hold of ActiveDuration seconds.
-        DOTween.To(() => _TextUI.color, x => _TextUI.color = x, new Color(_TextUI.color.r, _TextUI.color.g, _TextUI.color.b, 0), ExitDuration).OnComplete(EndPopUpCompleted);
+        DOTween.To(() => _TextUI.color, x => _TextUI.color = x, new Color(_TextUI.color.r, _TextUI.color.g, _TextUI.color.b, 0), ExitDuration).SetTarget(this).OnComplete(EndPopUpCompleted);
     }
 
     void EndPopUpCompleted()

@@ -55,9 +55,6 @@ public class FullCircleDraggedObject : MonoBehaviour
     {
         // Every trigger entered is sent on; objects not in CheckPoints are ignored by the search.
         DragDropController.UpdateNextPoint(other.gameObject);
-
-        if (DragDropController.Check == DragDropController.CheckPoints.Count - 1)
-            DragDropController.Success();
     }
 
 

@@ -80,7 +80,7 @@ public class Ghost : MonoBehaviour {
 
     public void SetLoopAnimation(string animationName) {
         if (currentAnimationName != animationName) {
-            if (_skelAnim.AnimationName != null || _skelAnim.AnimationName.Length == 0 || _skelAnim.AnimationName != currentAnimationName) {
+            if (_skelAnim.AnimationName == null || _skelAnim.AnimationName.Length == 0 || _skelAnim.AnimationName != currentAnimationName) {
                 currentAnimationName = animationName;
                 TrackEntry _trackEntry = _skelAnim.state.SetAnimation(0, animationName, true);
             }

@@ -37,6 +37,7 @@ public class GhostFrontAwal : Ghost
         transform.localPosition = SpawnPosition;
         IsWalking = true;
         IsScreaming = false;
+        IsSetToDie = false;
         _Transform = transform;
         _Position = _Transform.localPosition;
     }

@@ -29,6 +29,13 @@ public class GhostSide : Ghost {
         IsStillAlive = true;
         StartCoroutine(SetToDie());
     }
+    void OnDestroy(){
+        if (EventManager.Instance){
+            EventManager.Instance.RemoveListener<SeeGhostEvent>(OnSeen);
+            EventManager.Instance.RemoveListener<UnseeGhostEvent>(OnUnsee);
+            EventManager.Instance.RemoveListener<GhostRepelEvent>(UnSpawn);
+        }
+    }
     IEnumerator SetToDie(){
         yield return new WaitForSeconds(LifeTime);
         // The check skips Die when the object was disabled or marked not alive while waiting.

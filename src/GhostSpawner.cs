@@ -238,9 +238,9 @@ public class GhostSpawner : MonoBehaviour
     private void ShowingGhost()
     {
         GhostActionType = ActionType.SHOWING_GHOST;
-        // Random index over ActiveGhostLocs, but it is used to index Ghosts, and every listed
-        // facing replaces it with a fixed index.
-        int GhostIndex = Random.Range(0, ActiveGhostLocs.Count);
+        // A random location from ActiveGhostLocs, as its Ghosts index; every listed facing
+        // replaces it with a fixed index.
+        int GhostIndex = (int)ActiveGhostLocs[Random.Range(0, ActiveGhostLocs.Count)];
         if(_PlayerCameraLook._CameraLook == CameraLookPosition.FRONT)
         {
             int[] idxPossibleGhostInFront = { 0, 2, 1 };

@@ -26,6 +26,10 @@ public class GhostUp : Ghost {
         IsStillAlive = true;
         StartCoroutine(SetToDie());
     }
+    void OnDestroy(){
+        if (EventManager.Instance)
+            EventManager.Instance.RemoveListener<GhostRepelEvent>(UnSpawn);
+    }
     IEnumerator SetToDie(){
         yield return new WaitForSeconds(LifeTime);
         if(gameObject.activeInHierarchy && IsStillAlive){

@@ -40,6 +40,12 @@ public class ItemAfterObjective : MonoBehaviour
         }
     }
 
+    void OnDestroy()
+    {
+        if (EventManager.Instance)
+            EventManager.Instance.RemoveListener<ObjectiveSuccessEvent>(OnObjectiveSuccessEvent);
+    }
+
     // Update is called once per frame
     void Update()
     {

@@ -31,6 +31,12 @@ public class ItemEnabler : MonoBehaviour
             EventManager.Instance.AddListener<FinishInteractItem>(OnFinishInteractEvent);
     }
 
+    void OnDestroy()
+    {
+        if (EventManager.Instance)
+            EventManager.Instance.RemoveListener<FinishInteractItem>(OnFinishInteractEvent);
+    }
+
     // Update is called once per frame
     void Update()
     {

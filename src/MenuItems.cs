@@ -72,11 +72,11 @@ public class MenuItems : MonoBehaviour {
                         OnClick(this);
                 }
             } 
+            else
+                isHovering = false;
         } 
         else 
         { 
-            // Hovering resets only when the ray hits nothing at all; moving straight onto another
-            // collider keeps it set.
             isHovering = false;
         }
     }

@@ -128,7 +128,7 @@ public class MissionData : MonoBehaviour
                 om.Id = om.Id.ToUpper();
                 // The pattern is built from the raw mission id, so any regex characters in it
                 // change what counts as already prefixed.
-                if(!Regex.IsMatch(om.Id, "^"+ mm.Id + "*")){
+                if(!Regex.IsMatch(om.Id, "^"+ mm.Id + ".*")){
                     om.Id = mm.Id + "_" + om.Id;
                 }
 
@@ -138,7 +138,7 @@ public class MissionData : MonoBehaviour
                     rm.ObjectiveId = rm.ObjectiveId.ToUpper();
                     // Requirements are prefixed with their own MissionId, which may name a
                     // different mission than the one being compiled.
-                    if (!Regex.IsMatch(rm.ObjectiveId, "^" + rm.MissionId + "*")) {
+                    if (!Regex.IsMatch(rm.ObjectiveId, "^" + rm.MissionId + ".*")) {
                         rm.ObjectiveId = rm.MissionId + "_" + rm.ObjectiveId;
                     }
                 }
@@ -146,7 +146,7 @@ public class MissionData : MonoBehaviour
 
             foreach(FailureModel fm in failures) {
                 fm.Id = fm.Id.ToUpper();
-                if (!Regex.IsMatch(fm.Id, "^" + mm.Id + "*")) {
+                if (!Regex.IsMatch(fm.Id, "^" + mm.Id + ".*")) {
                     fm.Id = mm.Id + "_" + fm.Id;
                 }
             }

@@ -38,6 +38,14 @@ public class PanicEffect : MonoBehaviour
         EventManager.Instance.AddListener<StartPanicEffectEvent>(StartPanicEffect);
         EventManager.Instance.AddListener<StopPanicEffectEvent>(StopPanicEffect);
     }
+    void OnDestroy()
+    {
+        if (EventManager.Instance)
+        {
+            EventManager.Instance.RemoveListener<StartPanicEffectEvent>(StartPanicEffect);
+            EventManager.Instance.RemoveListener<StopPanicEffectEvent>(StopPanicEffect);
+        }
+    }
     private IEnumerator PanicEffectRoutine(){
         DOTween.To(() => radialBlur.amount, x => radialBlur.amount = x, RadialBlurAmount, RadialBlurDuration);
 

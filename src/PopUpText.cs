@@ -47,13 +47,13 @@ public class PopUpText : MonoBehaviour
                                                     _StartPosition.y + StartingYOffset,
                                                     _StartPosition.z);
 
-            DOTween.To(() => _Transform.localPosition, x => _Transform.localPosition = x, _StartPosition, EnterDuration);
+            DOTween.To(() => _Transform.localPosition, x => _Transform.localPosition = x, _StartPosition, EnterDuration).SetTarget(this);
         }
 
         // Unlike FadeInText, semicolons are not turned into line breaks here.
         _TextUI.text = text;
         _TextUI.color = new Color(_TextUI.color.r, _TextUI.color.g, _TextUI.color.b, 0);
-        DOTween.To(() => _TextUI.color, x => _TextUI.color = x, new Color(_TextUI.color.r, _TextUI.color.g, _TextUI.color.b, 1), EnterDuration).OnComplete(OnPopUpCompleted);
+        DOTween.To(() => _TextUI.color, x => _TextUI.color = x, new Color(_TextUI.color.r, _TextUI.color.g, _TextUI.color.b, 1), EnterDuration).SetTarget(this).OnComplete(OnPopUpCompleted);
     }
 
     void OnPopUpCompleted() {
@@ -66,7 +66,7 @@ public class PopUpText : MonoBehaviour
     /// </summary>
     public void StopTween() {
         DOTween.Kill(this);
-        DOTween.To(() => _TextUI.color, x => _TextUI.color = x, new Color(_TextUI.color.r, _TextUI.color.g, _TextUI.color.b, 0), 0).OnComplete(EndPopUpCompleted);
+        DOTween.To(() => _TextUI.color, x => _TextUI.color = x, new Color(_TextUI.color.r, _TextUI.color.g, _TextUI.color.b, 0), 0).SetTarget(this).OnComplete(EndPopUpCompleted);
     }
 
     IEnumerator EndPopUp()
@@ -75,7 +75,7 @@ public class PopUpText : MonoBehaviour
         // the defaults.
         yield return new WaitForSeconds(ActiveDuration);
 
-        DOTween.To(() => _TextUI.color, x => _TextUI.color = x, new Color(_TextUI.color.r, _TextUI.color.g, _TextUI.color.b, 0), ExitDuration).OnComplete(EndPopUpCompleted);
+        DOTween.To(() => _TextUI.color, x => _TextUI.color = x, new Color(_TextUI.color.r, _TextUI.color.g, _TextUI.color.b, 0), ExitDuration).SetTarget(this).OnComplete(EndPopUpCompleted);
     }
 
     void EndPopUpCompleted()

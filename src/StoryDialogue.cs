@@ -27,6 +27,14 @@ public class StoryDialogue : MonoBehaviour
 		EventManager.Instance.AddListener<StoryStartEvent>(OnStoryStartEvent);
 	}
 
+	private void OnDestroy()
+	{
+		if (EventManager.Instance)
+		{
+			EventManager.Instance.RemoveListener<StoryStartEvent>(OnStoryStartEvent);
+		}
+	}
+
 	/// <summary>
 	/// Sends StoryStartEvent before starting its own coroutine, so every other dialogue that is
 	/// listening stops the one it is running.

@@ -54,6 +54,7 @@ public class StoryTimer : MonoBehaviour
 			&& eve.OnlyNotify
 			&& !UserMissionManager.Instance.CheckObjective(Mission, Objective))
 		{
+			StopCoroutine(IEStartTimer);
 			IEStartTimer = StartTimer();
 			StartCoroutine(IEStartTimer);
 		}

@@ -15,16 +15,16 @@ namespace DG.Tweening
 
     public static class DOTween
     {
-        // A To tween's target is the object whose method or lambda the setter is (for a lambda that
-        // uses `this`, the component itself), so DOTween.Complete(this) / Kill(this) reach it.
+        // A To tween has no target until SetTarget gives it one, as in DOTween; only then do
+        // DOTween.Complete(target) / Kill(target) reach it.
         public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration) =>
-            TweenManager.Add(new ValueTweener<float>(setter.Target, getter, setter, endValue, duration, Interpolation.Lerp));
+            TweenManager.Add(new ValueTweener<float>(null, getter, setter, endValue, duration, Interpolation.Lerp));
 
         public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration) =>
-            TweenManager.Add(new ValueTweener<Vector3>(setter.Target, getter, setter, endValue, duration, Interpolation.Lerp));
+            TweenManager.Add(new ValueTweener<Vector3>(null, getter, setter, endValue, duration, Interpolation.Lerp));
 
         public static Tweener To(DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration) =>
-            TweenManager.Add(new ValueTweener<Color>(setter.Target, getter, setter, endValue, duration, Interpolation.Lerp));
+            TweenManager.Add(new ValueTweener<Color>(null, getter, setter, endValue, duration, Interpolation.Lerp));
 
         /// <summary>An empty sequence; Append plays tweens one after another.</summary>
         public static Sequence Sequence() => TweenManager.Add(new Sequence());

@@ -1,5 +1,5 @@
-// Stand-in for DOTween (not the real library): Tween, Tweener and Sequence, with OnComplete and
-// SetEase for chaining. Only what src/ calls.
+// Stand-in for DOTween (not the real library): Tween, Tweener and Sequence, with OnComplete,
+// SetTarget and SetEase for chaining. Only what src/ calls.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -202,6 +202,13 @@ namespace DG.Tweening
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
         {
             if (t != null) t.onComplete = action;
+            return t;
+        }
+
+        /// <summary>The object that DOTween.Complete and Kill find this tween by.</summary>
+        public static T SetTarget<T>(this T t, object target) where T : Tween
+        {
+            if (t != null) t.target = target;
             return t;
         }
 
