@@ -241,9 +241,21 @@ public class GameJobTests
     }
 
     [Fact]
+    public void TheMapHintComesEachWaitUntilTheMapIsFoundEvenWhenItsObjectiveIsNotifiedTwice()
+    {
+        string output = Run("wait 52\nlook -20 -10\nclick\nwait 1.5\nclick\nwait 35\n",
+            (At(0), () => Play.Find<Fear>().Damage = 0),
+            (At(21), () => EventManager.Instance.TriggerEvent(new ObjectiveEvent(PB.MISSIONS.STAGE1, PB.OBJECTIVES.STAGE1_FIND_MAP, true))));
+
+        Assert.True(Done(PB.OBJECTIVES.STAGE1_FIND_MAP));
+        Assert.Equal(1, Count(output, "Hint: the map must be on the dashboard."));
+        Assert.Equal(1, Count(output, "Hint: look down to the left."));
+    }
+
+    [Fact]
     public void WithTheCardThePhoneTalksLineByLineAndOpensTheObjectivesWithoutItShowsItsOwnLine()
     {
-        string output = Run(ToCard + DragLine + PutAway + "look -50 0\nclick\nwait 2.6\nscreen\nlook 30 0\nclick\nscreen\nwait 9\n");
+        string output = Run(ToCard + DragLine + PutAway + "look -50 0\nclick\nwait 2.6\nscreen\nlook 30 0\nclick\nscreen\nwait 3.2\nclick\nwait 0.6\nscreen\nwait 5\n");
 
         Assert.Contains("text \"Phone: Hello, Joe's garage.\" alpha 1.00", Screen(output, 0));
         Assert.Contains("image Handphone alpha 1.00", Screen(output, 0));
@@ -251,6 +263,8 @@ public class GameJobTests
         Assert.Contains("image Hand alpha 1.00", Screen(output, 1));
         Assert.Contains("text \"Phone: Your car broke down? Where are you?\"", Screen(output, 1));
         Assert.DoesNotContain("sound phone_1", Screen(output, 1));
+        // A click while the last line fades in hides it for good.
+        Assert.Contains("text \"Phone: I'll come. Leave a note on the door.\" alpha 0.00", Screen(output, 2));
         Assert.Contains("[sound] phone_3", output);
         Assert.True(Started(PB.OBJECTIVES.STAGE1_START_CAR));
         Assert.True(Started(PB.OBJECTIVES.STAGE1_BREAK_RADIO));
@@ -298,5 +312,33 @@ public class GameJobTests
         Assert.True(spawner.SpawnCounter >= 10);
         Assert.NotEqual(ActionType.SHOWING_RUNNING_GHOST, spawner.GhostActionType);
         Assert.DoesNotContain("GHOST RUN", output);
+
+        // Facing back left, which names no ghost, with every story item on: ghosts show only where
+        // no story item is. The countdown is cut short so that many scares follow.
+        var shown = new System.Collections.Generic.HashSet<GhostLocation>();
+        System.Action<float> watch = dt =>
+        {
+            foreach (Ghost ghost in spawner.Ghosts)
+                if (ghost.gameObject.activeSelf) shown.Add(ghost._GhostLocation);
+            if (spawner.IsChecking) spawner._TimeWait = System.Math.Min(spawner._TimeWait, 0.1f);
+        };
+        try
+        {
+            Run("wait 60\n", (At(1), () =>
+            {
+                release();
+                spawner.SpawnCounter = 3;
+                foreach (StoryProgression.StoryItem item in spawner._storyProgression.StoryItems)
+                    item.Activated = true;
+                FreeLookCam look = Play.Find<FreeLookCam>();
+                look.enabled = false;
+                look.transform.rotation = Quaternion.Euler(0, 225, 0);
+                Play.Find<Fear>().Damage = 0;
+                EngineHost.Tick += watch;
+            }));
+        }
+        finally { EngineHost.Tick -= watch; }
+        Assert.NotEmpty(shown);
+        Assert.Empty(shown.Intersect(new[] { GhostLocation.FRONT, GhostLocation.UP, GhostLocation.DOWN }));
     }
 }

@@ -123,7 +123,9 @@ public class MissionRuleTests
         mission.Objectives.Add(objective);
         mission.Objectives.Add(new ObjectiveModel { Id = "m1_c" });
         mission.Failures.Add(new FailureModel { Id = "f" });
-        data.Mission = new List<MissionModel> { mission };
+        MissionModel single = new MissionModel { Id = "s" };
+        single.Objectives.Add(new ObjectiveModel { Id = "t" });
+        data.Mission = new List<MissionModel> { mission, single };
 
         data.CompileData();
 
@@ -132,6 +134,7 @@ public class MissionRuleTests
         Assert.Equal("M1_C", mission.Objectives[1].Id);
         Assert.Equal("M2_B", objective.Requirements[0].ObjectiveId);
         Assert.Equal("M1_F", mission.Failures[0].Id);
+        Assert.Equal("S_T", single.Objectives[0].Id);
         Assert.Same(objective, data.GetObjectiveModel("M1", "M1_A"));
     }
 

@@ -111,11 +111,14 @@ public class PlayerRuleTests
         Assert.Equal(0, circle.Check);
         Assert.False(marker.MousePressed);
 
+        // After the shake the marker is back at the top, where the last checkpoint shows once the
+        // one before it is reached; the marker entering it succeeds once.
+        Play.Frames(1.1f);
         marker.MousePressed = true;
+        circle.Check = 0;
         for (int i = 1; i < points.Count - 1; i++)
             circle.UpdateNextPoint(points[i]);
         Assert.True(points[points.Count - 1].activeSelf);
-        circle.UpdateNextPoint(points[points.Count - 1]);
         Play.Frames(0.6f);
         Assert.Equal(new[] { "success" }, heard);
     }

@@ -72,7 +72,7 @@ public class SceneJobTests
     public void OpeningShowsEachLineWithItsColourAndSoundClickSkipsThenTheGameLoads()
     {
         string output = Play.Run("OpeningScene", "wait 0.6\nscreen\nclick\nwait 0.6\nscreen\nclick\nwait 0.2\nscreen\n" +
-                                                 "wait 3\nscreen\nwait 3\nscreen\nwait 3\nscreen\nwait 6");
+                                                 "wait 3\nscreen\nwait 3\nscreen\nwait 3\nscreen\nclick\nwait 0.3\nscreen\nwait 6");
         string[] s = Screens(output);
         Assert.Contains("text \"Opening line 1\" alpha 1.00 color FFFFFF", s[0]);
         Assert.Contains("text \"Opening line 2\" alpha 1.00 color FFFFFF", s[1]);
@@ -82,6 +82,8 @@ public class SceneJobTests
         Assert.Contains("text \"Opening line 4\"", s[3]);
         Assert.Contains("text \"Opening line 5 (the starter)\"", s[4]);
         Assert.Contains("text \"Opening line 6 (the starter again)\"", s[5]);
+        // A click while the last line fades in hides it for good.
+        Assert.Contains("text \"Opening line 6 (the starter again)\" alpha 0.00", s[6]);
         InOrder(output, "[sound] opening_voice", "[sound] effect_starter", "[sound] effect_starter", "[scene] GameScene");
     }
 
