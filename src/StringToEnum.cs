@@ -18,16 +18,15 @@ public class StringToEnum
     {
 
         bool isDuplicate = false;
-        int d = 0;
         // Compares every pair and stops at the first match, so the check takes n² steps for n
         // names.
-        for (int w = 0; w < enums.Count && !isDuplicate; w++)
+        for (int i = 0; i < enums.Count && !isDuplicate; i++)
         {
-            string t = enums[w];
+            string t = enums[i];
             for (int j = 0; j < enums.Count && !isDuplicate; j++)
             {
                 string a = enums[j];
-                if (w != j)
+                if (i != j)
                 {
                     if (t == a)
                     {
@@ -40,7 +39,6 @@ public class StringToEnum
                 }
             }
         }
-        d += 1;
 
         if (isDuplicate)
         {
