@@ -56,10 +56,10 @@ public class MissionData : MonoBehaviour
         mm.Reset();
 	}
 
-	public ObjectiveModel GetObjectiveModel(String id, MissionModel om) {
-		foreach (ObjectiveModel tm in om.Objectives) {
-			if (String.Equals (tm.Id, id)) {
-				return tm;
+	public ObjectiveModel GetObjectiveModel(String id, MissionModel missionModel) {
+		foreach (ObjectiveModel om in missionModel.Objectives) {
+			if (String.Equals (om.Id, id)) {
+				return om;
 			}
 		}
 		return null;
