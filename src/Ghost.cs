@@ -100,9 +100,9 @@ public class Ghost : MonoBehaviour {
     bool isFading = false;
     public float CurrentAlpha;
 
-    public void FadeTo(float duration, float param)
+    public void FadeTo(float duration, float alpha)
     {
-        StartCoroutine(FadeSpine(CurrentAlpha, param, duration));
+        StartCoroutine(FadeSpine(CurrentAlpha, alpha, duration));
     }
 
     IEnumerator FadeSpine(float from, float to, float lerpTime)
