@@ -60,12 +60,9 @@ public class ItemEnabler : MonoBehaviour
 
     void OnFinishInteractEvent(FinishInteractItem e)
     {
-        Item myItem = e.MyItem;
-        Item myItemHere = item;
-
         // FinishInteractItem is broadcast by every item, so only events from this object's item
         // count.
-        if (myItem == myItemHere)
+        if (e.MyItem == item)
             SetActive();
     }
 
