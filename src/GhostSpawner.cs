@@ -228,9 +228,8 @@ public class GhostSpawner : MonoBehaviour
 
     public void SpawnRunningGhost(GhostRunningPosition _ghostRunPos)
     {
-        int RunningGhostIndex = 0;
         // Cast relies on GhostRunningPosition values matching RunningGhost indices.
-        RunningGhostIndex = (int)_ghostRunPos;
+        int RunningGhostIndex = (int)_ghostRunPos;
         RunningGhost[RunningGhostIndex].gameObject.SetActive(true);
         RunningGhost[RunningGhostIndex].GetComponent<GhostRun>().SetActiveRunningGhost();
     }
