@@ -39,10 +39,10 @@ public class DraggedObject : MonoBehaviour
     {
         if (MousePressed)
         {
-            Vector3 rightBounds, position;
+            Vector3 mouseScreenPoint, position;
 
-            rightBounds = new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenPoint.z);
-            position = DragDropController.QuickEventCamera.ScreenToWorldPoint(rightBounds);
+            mouseScreenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenPoint.z);
+            position = DragDropController.QuickEventCamera.ScreenToWorldPoint(mouseScreenPoint);
 
             transform.position = position;
         }
