@@ -105,9 +105,9 @@ public class StoryProgression : MonoBehaviour
 				// The true ending needs every flag item set; with no flags at all it is always the
 				// true ending.
 				bool isTrueEnding = true;
-				foreach (var stoyItem in FlagItems)
+				foreach (var flagItem in FlagItems)
 				{
-					if (!stoyItem.Activated)
+					if (!flagItem.Activated)
 					{
 						isTrueEnding = false;
 						break;
@@ -147,8 +147,8 @@ public class StoryProgression : MonoBehaviour
 					}
 				}
 				Debug.Log("num :" + ActiveNum + " == " + StoryItems.Length);
-				// When every story item is on, all of them are reset except the one just switched
-				// on, so the player can never have all of them on at once.
+				// When every story item is on, the one just switched on is switched off again, so
+				// the player can never have all of them on at once.
 				if (ActiveNum == StoryItems.Length)
 				{
 					ResetAllStoryItem(storyItem.Item);
