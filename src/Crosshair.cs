@@ -59,8 +59,6 @@ public class Crosshair : MonoBehaviour
 
     void Update() {
 
-        Ray ray = camera.ScreenPointToRay(transform.forward);       
-        
         RaycastHit hit;
         // Casts from the crosshair's own position along its forward, so the object under the
         // screen centre is the one tested.

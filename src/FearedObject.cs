@@ -28,7 +28,6 @@ public class FearedObject : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Plane[] frustum = GeometryUtility.CalculateFrustumPlanes(Camera.main);
         Vector3 viewPos = Camera.main.WorldToViewportPoint(transform.position);
         // Viewport x and y inside 0..1 with z above 0 means the object is on screen and in front
         // of the camera.

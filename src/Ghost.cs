@@ -82,7 +82,7 @@ public class Ghost : MonoBehaviour {
         if (currentAnimationName != animationName) {
             if (_skelAnim.AnimationName == null || _skelAnim.AnimationName.Length == 0 || _skelAnim.AnimationName != currentAnimationName) {
                 currentAnimationName = animationName;
-                TrackEntry _trackEntry = _skelAnim.state.SetAnimation(0, animationName, true);
+                _skelAnim.state.SetAnimation(0, animationName, true);
             }
         }
     }
