@@ -12,9 +12,7 @@ public class UserMissionData : MonoBehaviour
 
 	public UserMissionModel GetUserMissionByMissionId(string MissionId){
 		// Returns the first match, or null when none exists.
-		UserMissionModel userMission = UserMissions.Where(x => x.MissionId == MissionId).FirstOrDefault();
-
-		return userMission;
+		return UserMissions.Where(x => x.MissionId == MissionId).FirstOrDefault();
 		
 	}
 
@@ -31,16 +29,12 @@ public class UserMissionData : MonoBehaviour
 	/// Returns only the first task of the mission, in list order.
 	/// </summary>
 	public UserTaskModel GetUserTaskByMissionId(string MissionId){
-		UserTaskModel userTask = UserTasks.Where(x => x.MissionId == MissionId).FirstOrDefault();
-
-		return userTask;
+		return UserTasks.Where(x => x.MissionId == MissionId).FirstOrDefault();
 		
 	}
 
 	public UserTaskModel GetUserTaskByMissionIdAndTaskId(string MissionId, string TaskId){
-		UserTaskModel userTask = UserTasks.Where(x => x.MissionId == MissionId).Where(x=> x.TaskId == TaskId).FirstOrDefault();
-
-		return userTask;
+		return UserTasks.Where(x => x.MissionId == MissionId).Where(x=> x.TaskId == TaskId).FirstOrDefault();
 		
 	}
 
